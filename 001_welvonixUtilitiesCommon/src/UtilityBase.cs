@@ -4,7 +4,7 @@ using welvonix.utils;
 
 namespace welvonix.Utilities.Common
 {
-    public abstract class UtilityBase
+    public abstract class UtilityBase : IUtility
     {
         private GlobalInfo _globalInfo;
         private Window _mainView;

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using ttg.services;
 using welvonix.utils;
 
@@ -38,9 +39,74 @@ static internal unsafe partial class Module1
 
     #region dev list
 
+    static internal unsafe void openUtility(ttg.utils.UtilityProps* props)
+    {
+        try
+        {
+            string error;
+            if (UtilManager.Open(marshal_UtilityProps(props), out error) == null)
+                Console.WriteLine(error);
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e.ToString());
+        }
+    }
+
     static internal unsafe void closeUtility(sbyte* name) => UtilManager.Close(new string(name));
 
+    /// <summary>
+    /// Called on every refresh cycle: the first call for a device creates it and its subsystems,
+    /// later ones update their usage, a fraction of the maximal value Y.
+    /// </summary>
+    static internal unsafe void refreshDevice(DeviceInfo* device)
+    {
+        try
+        {
+            GlobalInfo info = UtilManager.Info;
+            info.Lock();
+            try
+            {
+                string name = new string(DeviceInfo_getDevName(device));
+                welvonix.utils.DeviceInfo dev = info.GetDeviceInfo(name);
+                if (dev == null)
+                {
+                    dev = new welvonix.utils.DeviceInfo(name, new string(DeviceInfo_getDevPath(device)), "", DeviceInfo_getSpeedY(device));
+                    info.AddDeviceInfo(dev);
+                }
+                dev.Usage = DeviceInfo_getSpeedX(device) / DeviceInfo_getSpeedY(device);
+
+                std.ch* subDevices = DeviceInfo_getSubDevices(device);
+                for (SubDeviceInfo* sub = subDevices->first; sub != subDevices->last; sub++)
+                {
+                    string subName = new string(SubDeviceInfo_getName(sub));
+                    SubSystemInfo subSystem = dev.GetSubSystemInfo(subName);
+                    if (subSystem == null)
+                    {
+                        subSystem = new SubSystemInfo(subName, "", SubDeviceInfo_getScreenRadY(sub));
+                        dev.AddSubSystem(subSystem);
+                    }
+                    subSystem.Usage = SubDeviceInfo_getScreenRadX(sub) / SubDeviceInfo_getScreenRadY(sub);
+                }
+            }
+            finally
+            {
+                info.UnLock();
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e.ToString());
+        }
+    }
+
     #endregion
+
+    static internal unsafe sbyte* stringCStr(std.bo* s) => s->chars;
+
+    static internal unsafe void* newArray(uint size) => (void*)Marshal.AllocHGlobal((int)size);
+
+    static internal unsafe void delete(void* p) => Marshal.FreeHGlobal((IntPtr)p);
 
     #region SubDeviceInfo
 

@@ -75,7 +75,7 @@ namespace welvonix.utils
 
             internal set
             {
-                is_read_only = true;
+                is_read_only = value;
                 string temp_name = "ReadOnly";
                 if (PropertyChanged != null)
                 {
@@ -83,6 +83,84 @@ namespace welvonix.utils
                 }
 
             }
+        }
+
+        /// <summary>
+        /// A value that Info refuses changes nothing. While the parameter is locked the value is
+        /// kept back until unLock.
+        /// </summary>
+        internal void ValueSet(string value)
+        {
+            if (!_info.CanBeAssigned(value))
+                return;
+            locker.Enter();
+            bool changed = !is_locked;
+            if (is_locked)
+            {
+                buffer = value;
+                should_apply = true;
+            }
+            else
+            {
+                this.value = value;
+                was_modified = true;
+            }
+            locker.Leave();
+            if (changed)
+                onPropertyChange(_depPropertyName);
+        }
+
+        /// <summary>
+        /// The host's read (reset true) also clears the modified flag.
+        /// </summary>
+        internal string ValueGet(bool reset)
+        {
+            locker.Enter();
+            string ret = value;
+            if (reset)
+                was_modified = false;
+            locker.Leave();
+            return ret;
+        }
+
+        internal void @lock()
+        {
+            locker.Enter();
+            is_locked = true;
+            locker.Leave();
+        }
+
+        /// <summary>
+        /// A value set while locked is applied now.
+        /// </summary>
+        internal void unLock()
+        {
+            locker.Enter();
+            bool changed = should_apply;
+            is_locked = false;
+            if (should_apply)
+            {
+                value = buffer;
+                should_apply = false;
+                was_modified = true;
+            }
+            locker.Leave();
+            if (changed)
+                onPropertyChange(_depPropertyName);
+        }
+
+        internal bool wasModified()
+        {
+            locker.Enter();
+            bool ret = was_modified;
+            locker.Leave();
+            return ret;
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+                PropertyChanged = null;
         }
 
         public void Dispose()

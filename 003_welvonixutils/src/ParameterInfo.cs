@@ -184,6 +184,15 @@ namespace welvonix.utils
         private string[] _elements;
 
         /// <summary>
+        /// The type text lists the accepted values, separated by commas: "low,mid,high".
+        /// </summary>
+        internal ParameterInfo_Enum(string type)
+            : base(ParameterType.Enum)
+        {
+            this._elements = type.Split(',');
+        }
+
+        /// <summary>
         /// Getter method for the set of accepted values.
         /// </summary>
         public string[] Elements
@@ -234,6 +243,15 @@ namespace welvonix.utils
         /// The higher bound of the value range.
         /// </summary>
         private long _hi;
+
+        /// <summary>
+        /// The type text "int64" carries no bounds.
+        /// </summary>
+        internal ParameterInfo_Int64(string type)
+            : base(ParameterType.Int64)
+        {
+            this._hasBounds = false;
+        }
 
         #region properties
         /// <summary>
@@ -320,6 +338,15 @@ namespace welvonix.utils
         /// </summary>
         private double _hi;
 
+        /// <summary>
+        /// The type text "double" carries no bounds.
+        /// </summary>
+        internal ParameterInfo_Double(string type)
+            : base(ParameterType.Double)
+        {
+            this._hasBounds = false;
+        }
+
         #region properties
         /// <summary>
         /// Getter routine telling whether bounds are set.
@@ -355,5 +382,28 @@ namespace welvonix.utils
             }
         }
         #endregion
+
+        /// <summary>
+        /// This function helps to decide, whether a given string value is compatible
+        /// with the limitations of teh parameter represended by this class.
+        /// </summary>
+        /// <param name="value">The value to be checked.</param>
+        /// <returns>
+        /// True, if the value in the range of the allowed values <i>or</i> no bounds
+        /// are set and the string value can be converted to double.
+        /// </returns>
+        [return:MarshalAs(UnmanagedType.U1)]
+        public override bool CanBeAssigned(string value)
+        {
+            double v;
+            if(Double.TryParse(value, out v))
+            {
+                if(this._hasBounds)
+                    return (this._lo <= v) && (v <= this._hi);
+                else
+                    return true;
+            }
+            return false;
+        }
     }
 }

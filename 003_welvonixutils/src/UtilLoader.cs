@@ -146,7 +146,7 @@ namespace welvonix.utils
                             {
                                 // The base names are left out so that only concrete utilities are
                                 // listed; abstract types are not filtered and may appear.
-                                if((typeof(IUtility).IsAssignableFrom(t)) && !(t.Name == "Utility") && !(t.Name == "IUtility") )
+                                if((typeof(IUtility).IsAssignableFrom(t)) && !(t.Name == "UtilityBase") && !(t.Name == "IUtility") )
                                 {
                                     // Names are unique in the list, so the same utility found in
                                     // several folders appears once, in the order first found.
