@@ -85,6 +85,22 @@ namespace welvonix.Utilities.UsageVisualizer.Other
 
         #endregion
 
+        /// <summary>
+        /// Returns the path of the icon file of a device, or of a subsystem, by its name; null when
+        /// the map has no entry for it.
+        /// </summary>
+        public string IconPath(string name, bool subsystem)
+        {
+            string file;
+            var key = name.ToLower();
+            if (subsystem)
+                file = SubsystemMap.Where(arr => key.StartsWith(arr[0])).Select(arr => arr[1]).FirstOrDefault();
+            else
+                DeviceMap.TryGetValue(key, out file);
+            return file == null ? null : Path.Combine(
+                Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Devices"), file);
+        }
+
         private void LoadMap()
         {
             // The map is read from Devices/IconMap.xml next to the executing assembly, whatever
