@@ -2,7 +2,7 @@ using System.IO;
 using welvonix.Utilities.UsageVisualizer.Other;
 using Xunit;
 
-namespace UtilManager.Tests
+namespace welvonix.utils.Tests
 {
     public class IconMapTests
     {
