@@ -206,9 +206,12 @@ namespace welvonix.utils
         internal ParameterSet findSet(ulong ID)
         {
             ParameterSet p = null;
-            // This lookup takes no lock, so it can run while another thread is changing the
-            // dictionary.
-            if(this._sets.TryGetValue(ID, out p))
+            // The lookup takes the manager's monitor, so it waits while another thread changes
+            // the dictionary.
+            Monitor.Enter(this);
+            bool found = this._sets.TryGetValue(ID, out p);
+            Monitor.Exit(this);
+            if(found)
             {
                 return p;
             }
@@ -224,10 +227,9 @@ namespace welvonix.utils
         {
             ParameterSet set = null;
             Monitor.Enter(this);
-            if(this._sets.TryGetValue(ID, out set))
+            // The root (ID 0) is left as it is.
+            if(ID != 0 && this._sets.TryGetValue(ID, out set))
             {
-                // For the root (ID 0), removeSet clears the whole tree and removes the root from
-                // the dictionary, but _root keeps pointing at it.
                 this.removeSet(set);
                 if(set.Owner != null)
                 {
@@ -318,9 +320,12 @@ namespace welvonix.utils
         internal Parameter findParameter(ulong ID)
         {
             Parameter p;
-            // This lookup takes no lock, so it can run while another thread is changing the
-            // dictionary.
-            if(this._parameters.TryGetValue(ID, out p))
+            // The lookup takes the manager's monitor, so it waits while another thread changes
+            // the dictionary.
+            Monitor.Enter(this);
+            bool found = this._parameters.TryGetValue(ID, out p);
+            Monitor.Exit(this);
+            if(found)
             {
                 // return the register reference
                 return p;

@@ -48,15 +48,15 @@ namespace welvonix.utils
         /// This function is to be called by the subsets itself if a change of any kind
         /// happens in the subset heiarchy.
         /// </summary>
-        /// <param name="action">Character of the change.</param>
+        /// <param name="action">Character of the change; listeners get it as a Reset.</param>
         internal void onChange(NotifyCollectionChangedAction action)
         {
             // The event goes to this set and its direct owner only, not to sets further up the
-            // tree.
-            raise_CollectionChanged(this, new NotifyCollectionChangedEventArgs(action));
+            // tree. No changed item is known here, so any action is raised as a Reset.
+            raise_CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             if(this._owner != null)
             {
-                this._owner.raise_CollectionChanged(this._owner, new NotifyCollectionChangedEventArgs(action));
+                this._owner.raise_CollectionChanged(this._owner, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using TtgHost;
 using Xunit;
 
@@ -82,7 +84,7 @@ namespace welvonix.utils.Tests
         }
 
         [Fact]
-        public void ReleasingASetDropsTheParametersOfItsNestedSets()
+        public void ReleasingASetDropsTheParametersOfItsNestedSetsButTheRootStays()
         {
             ulong outer = Module1.createRootParameterSet(Native.String("outer"));
             ulong inner = Module1.createParameterSet(Native.String("inner"), outer);
@@ -92,6 +94,24 @@ namespace welvonix.utils.Tests
 
             Module1.releaseParameterSet(outer);
             Assert.Null(Get(id));
+
+            ulong top = Module1.createRootParameter(Native.String("top"), Native.String("string"));
+            Set(top, "kept");
+            Module1.releaseParameterSet(0);
+            Assert.Equal("kept", Get(top));
+        }
+
+        [Fact]
+        public void AChangeOfAnyKindInASetReachesTheSetAndItsOwner()
+        {
+            ulong outer = Module1.createRootParameterSet(Native.String("outer"));
+            ulong inner = Module1.createParameterSet(Native.String("inner"), outer);
+            var seen = new List<NotifyCollectionChangedAction>();
+            ParameterManager.getRef().findSet(outer).CollectionChanged += (sender, e) => seen.Add(e.Action);
+            ParameterManager.getRef().findSet(inner).CollectionChanged += (sender, e) => seen.Add(e.Action);
+
+            ParameterManager.getRef().findSet(inner).onChange(NotifyCollectionChangedAction.Add);
+            Assert.Equal(new[] { NotifyCollectionChangedAction.Reset, NotifyCollectionChangedAction.Reset }, seen.ToArray());
         }
     }
 }
