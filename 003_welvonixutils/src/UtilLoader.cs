@@ -84,6 +84,7 @@ namespace welvonix.utils
         internal static IUtility LoadUtility(string name, out string error)
         {
             error = "All ok";
+            Exception cause = null;
 
             // first seeking for dlls in the util directories
             foreach  (string dirname in UtilLoader.GetUtilityDirs())
@@ -111,9 +112,11 @@ namespace welvonix.utils
                                         return (IUtility)(Activator.CreateInstance(t));
                                 }
                             }
-                            catch (Exception)
+                            catch (Exception e)
                             {
-                                // problems, when looking for a utility, never mind
+                                // problems, when looking for a utility: the last one is told
+                                // with the error below
+                                cause = e;
                             }
                     }
                 }
@@ -123,7 +126,8 @@ namespace welvonix.utils
             }
             
             // giving up yet
-            error = String.Format("Cannot find utility \"{0}\". Some functionality will be disabled.\nYou can try to (re)install the latest version of ralrenorLib.", name);
+            error = String.Format("Cannot find utility \"{0}\". Some functionality will be disabled.\nYou can try to (re)install the latest version of ralrenorLib.", name)
+                + (cause == null ? "" : "\n" + cause.GetBaseException().Message);
             return null;
         }
 
