@@ -75,7 +75,7 @@ namespace TtgHost
         internal static ttg.utils.UtilityProps* UtilityProps(string name)
         {
             byte* p = Zeroed(sizeof(ttg.utils.UtilityProps));
-            ((std.bo*)(p + 4))->chars = String(name);
+            ((std.basic_string*)(p + 4))->chars = String(name);
             return (ttg.utils.UtilityProps*)p;
         }
 
@@ -86,8 +86,8 @@ namespace TtgHost
         {
             string[] f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             byte* p = Zeroed(sizeof(DeviceInfo));
-            ((std.bo*)(p + 36))->chars = String(f[0]);
-            ((std.bo*)(p + 88))->chars = String(f[1]);
+            ((std.basic_string*)(p + 36))->chars = String(f[0]);
+            ((std.basic_string*)(p + 88))->chars = String(f[1]);
             *(float*)(p + 80) = Number(f[2]);
             *(float*)(p + 84) = Number(f[3]);
 
@@ -96,11 +96,11 @@ namespace TtgHost
             for (int i = 0; i < count; i++)
             {
                 byte* s = (byte*)(subDevices + i);
-                ((std.bo*)(s + 44))->chars = String(f[4 + 3 * i]);
+                ((std.basic_string*)(s + 44))->chars = String(f[4 + 3 * i]);
                 *(float*)(s + 36) = Number(f[5 + 3 * i]);
                 *(float*)(s + 40) = Number(f[6 + 3 * i]);
             }
-            std.ch* list = (std.ch*)(p + 64);
+            std.vector* list = (std.vector*)(p + 64);
             list->first = subDevices;
             list->last = subDevices + count;
             return (DeviceInfo*)p;

@@ -76,7 +76,7 @@ static internal unsafe partial class Module1
                 }
                 dev.Usage = DeviceInfo_getSpeedX(device) / DeviceInfo_getSpeedY(device);
 
-                std.ch* subDevices = DeviceInfo_getSubDevices(device);
+                std.vector* subDevices = DeviceInfo_getSubDevices(device);
                 for (SubDeviceInfo* sub = subDevices->first; sub != subDevices->last; sub++)
                 {
                     string subName = new string(SubDeviceInfo_getName(sub));
@@ -102,7 +102,7 @@ static internal unsafe partial class Module1
 
     #endregion
 
-    static internal unsafe sbyte* stringCStr(std.bo* s) => s->chars;
+    static internal unsafe sbyte* stringCStr(std.basic_string* s) => s->chars;
 
     static internal unsafe void* newArray(uint size) => (void*)Marshal.AllocHGlobal((int)size);
 
@@ -113,7 +113,7 @@ static internal unsafe partial class Module1
     /// <summary>
     /// Fixed byte offsets into the native struct; they break silently if the native layout changes.
     /// </summary>
-    static internal unsafe sbyte* SubDeviceInfo_getName(SubDeviceInfo* e) => stringCStr((std.bo*)((nint)e + 44));
+    static internal unsafe sbyte* SubDeviceInfo_getName(SubDeviceInfo* e) => stringCStr((std.basic_string*)((nint)e + 44));
 
     static internal unsafe float SubDeviceInfo_getScreenRadX(SubDeviceInfo* e) => *(float*)((nint)e + 36);
 
@@ -123,15 +123,15 @@ static internal unsafe partial class Module1
 
     #region DeviceInfo
 
-    static internal unsafe sbyte* DeviceInfo_getDevName(DeviceInfo* e) => stringCStr((std.bo*)((nint)e + 36));
+    static internal unsafe sbyte* DeviceInfo_getDevName(DeviceInfo* e) => stringCStr((std.basic_string*)((nint)e + 36));
 
-    static internal unsafe sbyte* DeviceInfo_getDevPath(DeviceInfo* e) => stringCStr((std.bo*)((nint)e + 88));
+    static internal unsafe sbyte* DeviceInfo_getDevPath(DeviceInfo* e) => stringCStr((std.basic_string*)((nint)e + 88));
 
     static internal unsafe float DeviceInfo_getSpeedX(DeviceInfo* e) => *(float*)((nint)e + 80);
 
     static internal unsafe float DeviceInfo_getSpeedY(DeviceInfo* e) => *(float*)((nint)e + 84);
 
-    static internal unsafe std.ch* DeviceInfo_getSubDevices(DeviceInfo* e) => (std.ch*)((nint)e + 64);
+    static internal unsafe std.vector* DeviceInfo_getSubDevices(DeviceInfo* e) => (std.vector*)((nint)e + 64);
 
     #endregion
 
@@ -141,7 +141,7 @@ static internal unsafe partial class Module1
     {
         // The name string sits at byte 4 of the native struct, the position enum at 36 and the
         // hidden flag at 40; these offsets must match the native layout.
-        welvonix.utils.UtilityProps ret = new welvonix.utils.UtilityProps(new string(stringCStr((std.bo*)((nint)props + 4))));
+        welvonix.utils.UtilityProps ret = new welvonix.utils.UtilityProps(new string(stringCStr((std.basic_string*)((nint)props + 4))));
         // Any nonzero byte counts as hidden.
         ret.IsHidden = *(((byte*)props) + 40) > 0;
         ret.Position = (UtilityPosition)(*(int*)(((byte*)props) + 36));

@@ -26,7 +26,7 @@ namespace std
     /// <summary>
     /// The string of the host: a pointer to zero-terminated chars.
     /// </summary>
-    internal unsafe struct bo
+    internal unsafe struct basic_string
     {
         internal sbyte* chars;
     }
@@ -34,7 +34,7 @@ namespace std
     /// <summary>
     /// The list of sub-devices of the host: its first element and one past the last.
     /// </summary>
-    internal unsafe struct ch
+    internal unsafe struct vector
     {
         internal SubDeviceInfo* first;
         internal SubDeviceInfo* last;
