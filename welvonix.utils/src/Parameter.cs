@@ -76,10 +76,9 @@ namespace welvonix.utils
             internal set
             {
                 is_read_only = value;
-                string temp_name = "ReadOnly";
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs(temp_name));
+                    PropertyChanged(this, new PropertyChangedEventArgs("ReadOnly"));
                 }
 
             }

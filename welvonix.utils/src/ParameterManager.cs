@@ -30,18 +30,13 @@ namespace welvonix.utils
             this._parameters = new Dictionary<ulong, Parameter>();
             this._currentParameterID = 0;
 
-            ParameterSet p;
             // The root set has no owner and is created first, so it always takes ID 0; createSet
             // with an unknown ID falls back to it.
-            ParameterSet s = new ParameterSet("ralrenorLib", null);
-            this._root = s;
-            ulong tag = this._currentSetID;
-            this._currentSetID = tag + 1;
-            s.Tag = tag;
+            this._root = new ParameterSet("ralrenorLib", null);
+            this._root.Tag = this._currentSetID++;
 
-            p = this._root;
             // The root is registered like any other set, so findSet(0) returns it.
-            this._sets.Add(p.Tag, p);
+            this._sets.Add(this._root.Tag, this._root);
         }
 
         /// <summary>
@@ -163,21 +158,18 @@ namespace welvonix.utils
         internal ulong createSet(string name, ulong root_set)
         {
             Monitor.Enter(this);
-            ParameterSet aux;
+            ParameterSet owner;
             // If no set has that ID, the new set is attached to the root, so an unknown parent ID
             // is not reported as an error.
-            this._sets.TryGetValue(root_set, out aux);
-            ParameterSet su1 = aux;
-            if(su1 == null)
-                su1 = this._root;
-            ParameterSet set = new ParameterSet(name, su1);
+            this._sets.TryGetValue(root_set, out owner);
+            if(owner == null)
+                owner = this._root;
+            ParameterSet set = new ParameterSet(name, owner);
 
             // The owner is notified before the new set gets its tag, so a listener that reads Tag
             // during the event sees 0.
-            su1.addSubSet(set);
-            ulong tag = this._currentSetID;
-            this._currentSetID = tag + 1;
-            set.Tag = tag;
+            owner.addSubSet(set);
+            set.Tag = this._currentSetID++;
             // IDs only grow and are never reused, so a released ID will not name a later set.
             this._sets.Add(set.Tag, set);
 
@@ -264,9 +256,8 @@ namespace welvonix.utils
             Parameter p = null;
             Monitor.Enter(this);
             // search the root set in the registered parameter sets.
-            ParameterSet aux;
-            this._sets.TryGetValue(root_set, out aux);
-            ParameterSet  set = aux;
+            ParameterSet set;
+            this._sets.TryGetValue(root_set, out set);
             if(set == null) // no: use the root parameter set instead
                 set = this._root;
 
@@ -301,9 +292,7 @@ namespace welvonix.utils
             set.addParameter(p);
 
             // sdding it to my own dictionary and attach unique ID to it.
-            ulong tag = this._currentParameterID;
-            this._currentParameterID = tag + 1;
-            p.Tag = tag;
+            p.Tag = this._currentParameterID++;
             this._parameters.Add(p.Tag, p);
             Monitor.Exit(this);
 

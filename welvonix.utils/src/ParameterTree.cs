@@ -15,8 +15,7 @@ namespace welvonix.utils
         {
             // This fails with a null reference if ParameterManager.init has not run or close has
             // been called.
-            ParameterManager inst = ParameterManager.getRef();
-            inst.@lock();
+            ParameterManager.getRef().@lock();
         }
 
         /// <summary>
@@ -24,10 +23,9 @@ namespace welvonix.utils
         /// </summary>
         public void UnLock()
         {
-            ParameterManager inst = ParameterManager.getRef();
             // This must run on the thread that called Lock, since the monitor belongs to the
             // calling thread.
-            inst.unLock();
+            ParameterManager.getRef().unLock();
         }
 
         /// <summary>
@@ -37,10 +35,9 @@ namespace welvonix.utils
         {
             get
             {
-                ParameterManager p = ParameterManager.getRef();
                 // The root comes from the singleton each time, so after a new init this returns
                 // the new tree.
-                return p.Root;
+                return ParameterManager.getRef().Root;
             }
         }
     }

@@ -69,8 +69,7 @@ namespace welvonix.utils
                     {
                         // The first path that loads is returned, and a missing file throws and
                         // moves on to the next path.
-                        Assembly ass = Assembly.LoadFrom(dirname);
-                        return ass;
+                        return Assembly.LoadFrom(dirname);
                     }
                     catch (Exception)
                     {
