@@ -43,7 +43,7 @@ namespace welvonix.Utilities.Common
             return _mainView != null;
         }
 
-        private void GuidThreadProc()
+        private void GuiThreadProc()
         {
             // The window is built before the swap, so a losing thread still constructs one it then
             // drops; only the thread that set the field from null shows it.
@@ -57,7 +57,7 @@ namespace welvonix.Utilities.Common
 
         private void ShowMainView()
         {
-            var t = new Thread(GuidThreadProc);
+            var t = new Thread(GuiThreadProc);
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
         }
