@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using ttg.services;
 using welvonix.utils;
 
-static internal unsafe partial class Module1
+static internal unsafe class Module1
 {
     static internal unsafe void init()
     {

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace welvonix.utils
 {
-    public partial class Parameter : INotifyPropertyChanged, IDisposable
+    public class Parameter : INotifyPropertyChanged, IDisposable
     {
         private ParameterSet _owner;
         private ParameterInfo _info;

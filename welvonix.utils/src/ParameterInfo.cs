@@ -176,7 +176,7 @@ namespace welvonix.utils
     /// Derivd class for enumeration type parameters. Used for parameters with
     /// enumeration type. These parameters can take a set if values only.
     /// </summary>
-    public partial class ParameterInfo_Enum : ParameterInfo
+    public class ParameterInfo_Enum : ParameterInfo
     {
         /// <summary>
         /// Only the listed strings are valid values, compared exactly and case-sensitively.
@@ -229,7 +229,7 @@ namespace welvonix.utils
     /// derived class for int64 type parameters. Used for parameters with the type
     /// "int64" It can have bounds or not have bounds.
     /// </summary>
-    public partial class ParameterInfo_Int64 : ParameterInfo
+    public class ParameterInfo_Int64 : ParameterInfo
     {
         /// <summary>
         /// Tells whether the value range is bounded.
@@ -323,7 +323,7 @@ namespace welvonix.utils
     /// derived class for double type parameters. Used for parameters with the type
     /// "double" It can have bounds or not have bounds.
     /// </summary>
-    public partial class ParameterInfo_Double : ParameterInfo
+    public class ParameterInfo_Double : ParameterInfo
     {
         /// <summary>
         /// Tells whether the value range is bounded.
